@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Both methods are empty, so this component does nothing.
+/// </summary>
+public class DisableClone : MonoBehaviour {
+
+	void Start () {
+		
+	}
+	
+	void Update () {
+		
+	}
+}
