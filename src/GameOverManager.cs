@@ -1,6 +1,8 @@
 using UnityEngine;
 using System.Collections;
 
+using DarkTonic.MasterAudio;
+
 public class GameOverManager : MonoBehaviour 
 {
 	public Color[] backgroundColor;

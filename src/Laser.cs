@@ -1,5 +1,7 @@
 using UnityEngine;
 
+using DarkTonic.MasterAudio;
+
 public class Laser : MonoBehaviour
 {
     private Transform _transform;
