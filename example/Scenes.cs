@@ -81,7 +81,7 @@ public static class Scenes {
 		var whiteFlash = Make("WhiteFlash").AddComponent<WhiteFlashManager>();
 		whiteFlash.tweenAlpha = whiteFlash.gameObject.AddComponent<TweenAlpha>();
 		whiteFlash.tweenAlpha.duration = 0.5f;
-		Box(Make("Wall", -2.8f, 1, 0, layer: WallLayer), 1, 4, 10, false);
+		Box(Make("Wall", -2.8f, 1, 0, layer: WallLayer), 1, 4, 4, false);
 
 		var patrolSentry = Sentry<PatrolSentry>("PatrolSentry", 6, 10, enemyBullet, explosion);
 		var patrol = patrolSentry.gameObject.AddComponent<PatrolBehaviour>();
@@ -96,8 +96,10 @@ public static class Scenes {
 		Clips(patrolSentry.gameObject, new AnimationClip("SentryIdle", 1), new AnimationClip("SentryWalk", 1));
 		Sentry<StationarySentry>("StationarySentry", 0, 12, enemyBullet, explosion).sfx = "EnemyShot2";
 
-		var drone = MakeEnemy<LaserDrone>("LaserDrone", 8, 1.5f, -8, explosion);
-		var stalk = drone.gameObject.AddComponent<StalkBehaviour>();
+		var droneObject = EnemyObject("LaserDrone", 8, 1.5f, -8);
+		var stalk = droneObject.AddComponent<StalkBehaviour>();
+		var drone = droneObject.AddComponent<LaserDrone>();
+		drone.deathExplosion = explosion;
 		stalk.laser = Make("Laser", 8, 0.5f, -8, drone.transform);
 		Box(stalk.laser, 0.5f, 3, 0.5f, true);
 		stalk.laser.AddComponent<Laser>();
@@ -199,18 +201,17 @@ public static class Scenes {
 		return bullet;
 	}
 
-	/// <summary>An enemy under its spawn root, as the pool despawns the root.</summary>
-	static T MakeEnemy<T>(string name, float x, float y, float z, Transform deathExplosion) where T : Enemy, new() {
+	/// <summary>An enemy's object, under its spawn root, as the pool despawns the root.</summary>
+	static GameObject EnemyObject(string name, float x, float y, float z) {
 		var enemyObject = Make(name, x, y, z, Make(name + "Root", x, y, z).transform, "Enemy", EnemyLayer);
 		Box(enemyObject, 1, 1, 1, false);
-		var enemy = enemyObject.AddComponent<T>();
-		enemy.deathExplosion = deathExplosion;
-		return enemy;
+		return enemyObject;
 	}
 
 	/// <summary>A sentry that looks at the player and fires a bullet a second from its muzzle.</summary>
 	static T Sentry<T>(string name, float x, float z, Bullet bullet, Transform deathExplosion) where T : Enemy, new() {
-		var sentry = MakeEnemy<T>(name, x, 1, z, deathExplosion);
+		var sentry = EnemyObject(name, x, 1, z).AddComponent<T>();
+		sentry.deathExplosion = deathExplosion;
 		var look = sentry.gameObject.AddComponent<LookAtBehaviour>();
 		look._transform = sentry.transform;
 		look.speed = 3;

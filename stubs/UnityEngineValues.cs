@@ -44,7 +44,10 @@ public struct Vector3 {
 		float angle = (float)Math.Acos(Math.Clamp(Dot(a, b), -1f, 1f));
 		float m = cm + Math.Clamp(tm - cm, -maxMagnitudeDelta, maxMagnitudeDelta);
 		if (angle <= maxRadiansDelta) return b * m;
-		return Quaternion.AngleAxis(maxRadiansDelta * 180 / (float)Math.PI, Cross(a, b)) * a * m;
+		var axis = Cross(a, b);
+		// Opposite directions: any axis square to current will do.
+		if (axis.magnitude < 1e-6f) axis = Cross(a, Math.Abs(a.x) < 0.9f ? right : up);
+		return Quaternion.AngleAxis(maxRadiansDelta * 180 / (float)Math.PI, axis) * a * m;
 	}
 }
 
