@@ -66,10 +66,22 @@ public abstract class GameTest {
 		return PoolManager.Pools["BulletsPool"].Spawn(prefab, from, Quaternion.LookRotation(to - from)).GetComponent<Bullet>();
 	}
 
-	/// <summary>An enemy bullet that takes all the player's HP.</summary>
-	protected void Die(Player player) {
+	/// <summary>From boot into a timed run of the level, where an enemy bullet takes all the player's HP.</summary>
+	protected Player GameOver() {
+		Boot();
+		var player = Level();
+		GameManager.Instance.StartTime();
 		EnemyBullet.GetComponent<Bullet>().damage = 100;
 		Shoot(EnemyBullet, new Vector3(0, 1, 3), player.transform.position);
 		Run(0.3f);
+		return player;
+	}
+
+	/// <summary>The ending of a run that took runTime seconds, once it has shown everything.</summary>
+	protected static EndGameManager Ending(float runTime) {
+		GameManager.gameTime = runTime;
+		Engine.LoadLevel(3);
+		Run(10.5f);
+		return Find<EndGameManager>();
 	}
 }

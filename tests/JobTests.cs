@@ -251,10 +251,7 @@ public class JobTests : GameTest {
 
 	[Fact]
 	public void GameOver_SpaceRestartsTheLevelWithTimeResumed() {
-		Boot();
-		var player = Level();
-		GameManager.Instance.StartTime();
-		Die(player);
+		var player = GameOver();
 		Assert.Equal(1, Played("Shutdown"));
 		float time = GameManager.gameTime;
 		Run(1.1f);

@@ -69,10 +69,7 @@ public class RuleTests : GameTest {
 
 	[Fact]
 	public void GameOverActsOnTheFirstKeyOnly() {
-		Boot();
-		var player = Level();
-		GameManager.Instance.StartTime();
-		Die(player);
+		GameOver();
 		Run(1.1f);
 		Hold(1 / 60f, KeyCode.Escape);
 		Hold(1 / 60f, KeyCode.Space);
@@ -98,10 +95,7 @@ public class RuleTests : GameTest {
 	[InlineData(899, "E")]
 	[InlineData(900, "F")]
 	public void RankCutoffs(float runTime, string rank) {
-		GameManager.gameTime = runTime;
-		Engine.LoadLevel(3);
-		Run(10.5f);
-		Assert.Equal(rank, Find<EndGameManager>().rankLabel.text);
+		Assert.Equal(rank, Ending(runTime).rankLabel.text);
 	}
 
 	[Theory]
@@ -109,10 +103,7 @@ public class RuleTests : GameTest {
 	[InlineData(300, "03:20")]
 	public void TheBestTimeIsKeptOnlyWhenBetter(float savedBest, string shown) {
 		PlayerPrefs.SetFloat("BestTime", savedBest);
-		GameManager.gameTime = 200;
-		Engine.LoadLevel(3);
-		Run(10.5f);
-		Assert.Equal(shown, Find<EndGameManager>().bestTimeLabel.text);
+		Assert.Equal(shown, Ending(200).bestTimeLabel.text);
 	}
 
 	[Fact]
