@@ -37,24 +37,20 @@ public class Bullet : MonoBehaviour {
 	private float step;
 	private Vector3 newDir;
 
-	/// <summary>
-	/// Start runs only on the first spawn, so the lifetime despawn is scheduled only once per
-	/// instance.
-	/// </summary>
 	void Start(){
 		_transform = transform;
 		lastPosition = _transform.position;
-
-		Invoke ("DespawnObject", lifeTime);
 	}
 
 	/// <summary>
-	/// The tracking timers reset every time the bullet is taken from the pool.
+	/// The tracking timers reset and the lifetime despawn is scheduled every time the bullet is
+	/// taken from the pool.
 	/// </summary>
 	void OnEnable(){
 	
 		trackingTime = trackingDuration;
 		trackingDelayTime = trackingDelayDuration;
+		Invoke ("DespawnObject", lifeTime);
 	}
 
 	void DespawnObject(){
@@ -155,8 +151,8 @@ public class Bullet : MonoBehaviour {
 
 		MasterAudio.PlaySound3DAtVector3AndForget (impactSfx, _transform.position);
 
-		// This destroys the object rather than despawning it to the pool.
-		Destroy(gameObject);
+		CancelInvoke ("DespawnObject");
+		DespawnObject();
 	}
 	
 }

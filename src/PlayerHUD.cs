@@ -26,6 +26,7 @@ public class PlayerHUD : MonoBehaviour
 		// Restarting makes each new hit begin a fresh 0.3 s window instead of being cut short by
 		// an earlier one.
 		StopCoroutine("QueueDamageFeedback");
+		StopCoroutine("AnimateChromaticAbberation");
 		StartCoroutine("QueueDamageFeedback");
 	}
 	

@@ -35,10 +35,13 @@ public class RuleTests : GameTest {
 		player.bullet.GetComponent<Bullet>().explosive = explosive;
 		var bullet = Shoot(player.bullet, new Vector3(0, 1, 1), new Vector3(-5, 1, 1));
 		Run(0.2f);
-		Assert.False(bullet);
+		Assert.False(bullet.gameObject.activeSelf);
 		Assert.Equal(1, Played("Impact"));
 		Assert.Equal(explosive, Find<Explosion>() != null);
 		Assert.Equal(!explosive, Find<SelfDestructShuriken>() != null);
+		Assert.Same(bullet, Shoot(player.bullet, new Vector3(0, 1, 1), new Vector3(0, 1, 10)));
+		Run(1.9f);
+		Assert.True(bullet.gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -51,6 +54,10 @@ public class RuleTests : GameTest {
 		Run(1.1f);
 		Assert.False(bullet.gameObject.activeSelf);
 		Assert.True(bullet);
+		Hold(1 / 60f, KeyCode.Mouse0);
+		Assert.True(bullet.gameObject.activeSelf);
+		Run(2.1f);
+		Assert.False(bullet.gameObject.activeSelf);
 	}
 
 	[Fact]
