@@ -33,7 +33,7 @@ public class PlayerHUD : MonoBehaviour
 	IEnumerator QueueDamageFeedback()
 	{
 		playerHealthLabel.text = Player.playerHP.ToString() + "%";
-		CameraShake.ShakeAll(CameraShake.ShakeType.CameraMatrix, 3, new Vector3(3f, 3f, 3f), new Vector3(3f, 3f, 3f), 0.3f, 25f * 1f, 1f * 1f, 1f, true);
+		CameraShake.ShakeAll(CameraShake.ShakeType.CameraMatrix, 3, new Vector3(3f, 3f, 3f), new Vector3(3f, 3f, 3f), 0.3f, 25f, 1f, 1f, true);
 		chromaticAbberation.enabled = true;
 		StartCoroutine("AnimateChromaticAbberation");
 		yield return new WaitForSeconds(0.3f);
