@@ -37,10 +37,9 @@ public class EndGameManager : MonoBehaviour {
 		
 		yield return new WaitForSeconds(2);
 		
-		string ending = endingString;
 		// Writes one character every 0.1 seconds, with a tick sound for each.
-		for(int i = 0; i < ending.Length; i++){
-			char character = ending[i];
+		for(int i = 0; i < endingString.Length; i++){
+			char character = endingString[i];
 			
 			endingLabel.text += character;
 
